@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GasMotor : MonoBehaviour
+{
+	public bool ignition = true;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SteeringControl : MonoBehaviour
+{
+	public float steerRate;
+}
