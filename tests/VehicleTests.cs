@@ -106,6 +106,8 @@ public class VehicleTests
 	[InlineData(false, "feetRight")]
 	[InlineData(true, "handsLeft", "handsRight")]
 	[InlineData(true, "feetLeft", "feetRight")]
+	[InlineData(true, "hands")]
+	[InlineData(true, "feet")]
 	public void HandsAndFeetDismountOnlyWhenBothSidesBreak(bool dismounted, params string[] riderJointTypes)
 	{
 		BreakJoints(BuildVehicle(), riderJointTypes);

@@ -136,7 +136,7 @@ public class RiderDismount : MonoBehaviour
 	void OnJointBreak(float breakForce)
 	{
 		// Unity calls this when a joint on this GameObject breaks. riderJointType picks the
-		// counter it feeds.
+		// counter it feeds; "hands" and "feet" feed both sides.
 		if (riderJointType == "core")
 		{
 			coreJointCounter += 1;
@@ -145,7 +145,7 @@ public class RiderDismount : MonoBehaviour
 		{
 			handsLeftCounter += 1;
 		}
-		else if (riderJointType == "handsRight" || riderJointType == "hands")
+		if (riderJointType == "handsRight" || riderJointType == "hands")
 		{
 			handsRightCounter += 1;
 		}
@@ -153,7 +153,7 @@ public class RiderDismount : MonoBehaviour
 		{
 			feetLeftCounter += 1;
 		}
-		else if (riderJointType == "feetRight" || riderJointType == "feet")
+		if (riderJointType == "feetRight" || riderJointType == "feet")
 		{
 			feetRightCounter += 1;
 		}
