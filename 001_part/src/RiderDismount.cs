@@ -45,9 +45,9 @@ public class RiderDismount : MonoBehaviour
 		if (!riderIsDismounted)
 		{
 				
-			// The integer Random.Range returns 0 to 10, so slowMotionFrequency 5 triggers on 6 of
-			// 11 rolls, and 10 always triggers.
-			if (Random.Range(0, 11) <= slowMotionFrequency && slowMoActive == false)
+			// The integer Random.Range returns 1 to 10, so slowMotionFrequency 5 triggers on 5 of
+			// 10 rolls, 0 never and 10 always.
+			if (Random.Range(1, 11) <= slowMotionFrequency && slowMoActive == false)
 			{
 				Time.timeScale = slowMotionSpeed;
 				slowMoActive = true;
