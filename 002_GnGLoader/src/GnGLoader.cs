@@ -15,11 +15,11 @@ namespace GnGLoader {
 		/// constructor runs. A missing or malformed file makes that first use fail with a type
 		/// initialization error.
 		/// </summary>
-		public static List<bl_SceneLoaderInfo> scenes = new XmlSerializer (typeof(List<bl_SceneLoaderInfo>)).Deserialize (File.OpenRead (path + "scenes.xml")) as List<bl_SceneLoaderInfo>;
+		public static List<bl_SceneLoaderInfo> scenes = new XmlSerializer (typeof(List<bl_SceneLoaderInfo>)).Deserialize (new MemoryStream (File.ReadAllBytes (path + "scenes.xml"))) as List<bl_SceneLoaderInfo>;
 
-		public static List<string> tips = new XmlSerializer (typeof(List<string>)).Deserialize (File.OpenRead (path + "tips.xml")) as List<string>;
+		public static List<string> tips = new XmlSerializer (typeof(List<string>)).Deserialize (new MemoryStream (File.ReadAllBytes (path + "tips.xml"))) as List<string>;
 
-		public static string[] vic = new XmlSerializer (typeof(string[])).Deserialize (File.OpenRead (path + "victoryPhrases.xml")) as string[];
+		public static string[] vic = new XmlSerializer (typeof(string[])).Deserialize (new MemoryStream (File.ReadAllBytes (path + "victoryPhrases.xml"))) as string[];
 
 		public static List<ScrollerData> data = new List<ScrollerData> ();
 
