@@ -137,53 +137,53 @@ namespace GnGLoader {
 		}
 		
 		public static void Load(){
-			bl_SceneLoaderManager s = bl_SceneLoaderUtils.GetSceneLoaderManager();
+			bl_SceneLoaderManager manager = bl_SceneLoaderUtils.GetSceneLoaderManager();
 
 			// Scenes are matched to SceneList by position only, and SceneList must hold at least
 			// as many entries as scenes.xml does.
 			for (var i=0;i<scenes.Count;i++){
-				s.SceneList [i].DisplayName = scenes [i].DisplayName;
-				s.SceneList [i].Description = scenes [i].Description;
+				manager.SceneList [i].DisplayName = scenes [i].DisplayName;
+				manager.SceneList [i].Description = scenes [i].Description;
 			}
 
 			// The game's tips list is replaced by this shared list rather than filled from it, so
 			// both now point at the same list object.
-			s.TipsList = tips;
+			manager.TipsList = tips;
 		}
 		
 		public static void Load2(VehicleMenu menu){
 			menu.victoryPhrases = vic;
 		}
 		
-		public static void Load3(ScrollerController c){
-			List<ScrollerData> l = GetInstanceField (c.GetType (), c, "_data") as List<ScrollerData>;
+		public static void Load3(ScrollerController controller){
+			List<ScrollerData> tracks = GetInstanceField (controller.GetType (), controller, "_data") as List<ScrollerData>;
 
 			// The loop runs over the game's list but indexes data by the same position, so entry i
 			// in data must describe the same track as entry i in _data, and _data must not hold
 			// more entries than data.
-			for(var i=0;i<l.Count;i++){
+			for(var i=0;i<tracks.Count;i++){
 				// The key is the translated title and the value is the title it replaced, so Load4
 				// can map a shown title back to the original. ContainsKey keeps a repeat call from
 				// throwing on a duplicate key, and the first original seen for a title always
 				// wins.
 				if (!dic.ContainsKey (data [i].trackName)) {
-		          dic.Add(data [i].trackName, l [i].trackName);
+		          dic.Add(data [i].trackName, tracks [i].trackName);
 	           }
 				
-				l [i].trackName = data [i].trackName;
-				l [i].trackDescription = data [i].trackDescription;
-				l [i].trackDescription2 = data [i].trackDescription2;
+				tracks [i].trackName = data [i].trackName;
+				tracks [i].trackDescription = data [i].trackDescription;
+				tracks [i].trackDescription2 = data [i].trackDescription2;
 			}
 		}
 		
 		/// <summary>
 		/// Titles that were never translated come back unchanged.
 		/// </summary>
-		public static string Load4(string s){
-			if (dic.ContainsKey (s)) {
-				return dic [s];
+		public static string Load4(string title){
+			if (dic.ContainsKey (title)) {
+				return dic [title];
 			} else {
-				return s;
+				return title;
 			}
 		}
 		
