@@ -11,14 +11,14 @@ public class RotatePedals : MonoBehaviour
 
 	AudioSource pedalSounds;
 	
-	bool check;
+	bool motorStopPending;
 
 	void Start ()
 	{
 		playerInput = GetComponent<BasicInput>();
 		pedalSounds = GetComponent<AudioSource>();
 		motor = hinge.motor;
-		check = true;
+		motorStopPending = true;
 	}
 
 	void FixedUpdate () 
@@ -72,14 +72,14 @@ public class RotatePedals : MonoBehaviour
 		else
 		{
 			// hotfix for pedals spinning after rider death
-			if (check == true)
+			if (motorStopPending == true)
 			{
 				// This runs only once after dismount. With force zeroed, the motor can no longer
 				// drive the pedals.
 				motor.force = 0;
 				hinge.motor = motor;
 				pedalSounds.mute = true;
-				check = false;
+				motorStopPending = false;
 			}
 		}
 	}
